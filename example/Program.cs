@@ -1,4 +1,5 @@
-// The host's part: registers level 0, loads it and plays it, printing the state once every second of game time.
+// The host's part: registers level 0, loads it and plays it, printing the state once every second of game time,
+// and draws the gizmos before it plays and at the end.
 // Arguments, all optional: seconds of game time to play (60), numBoids (30), the predator's speed (8).
 using System;
 using System.Linq;
@@ -12,6 +13,8 @@ Engine.open( () => {
 	Level.build( numBoids, speed );
 	Console.WriteLine( $"{Time.time:F2}s: level {Application.loadedLevel} loaded" );
 } );
+Console.WriteLine( "gizmos before playing:" );
+Engine.drawGizmos();
 while( Time.time < seconds ) {
 	Engine.frame();
 	if( Time.frameCount % 50 == 0 ) {
@@ -22,3 +25,5 @@ while( Time.time < seconds ) {
 			+ $"predator at {predator.transform.position}{( predator.isFull ? ", full" : "" )}" );
 	}
 }
+Console.WriteLine( $"gizmos at {Time.time:F0}s:" );
+Engine.drawGizmos();

@@ -1,5 +1,6 @@
 // The jobs of Program, played through level 0 as the example builds it. The scene is one global: no parallel tests.
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -177,5 +178,41 @@ public class JobTests {
 		Engine.frame();
 		Assert.Same( first, manager );
 		Assert.Equal( 2, GameObject.FindGameObjectsWithTag( "BoidManager" ).Length );
+	}
+	
+	//what the editor's gizmo pass prints
+	static string drawGizmos() {
+		TextWriter console = Console.Out;
+		StringWriter output = new StringWriter();
+		Console.SetOut( output );
+		Engine.drawGizmos();
+		Console.SetOut( console );
+		return output.ToString();
+	}
+	
+	[Fact]
+	public void drawsTheGizmosBeforeAndWhilePlaying() {
+		Engine.open( () => Level.build( 3, 8 ) );
+		string before = drawGizmos();
+		play( 1 );
+		string playing = drawGizmos();
+		World w = world;
+		Vector3[] corners = ( from x in new[] { w.xMin, w.xMax } from y in new[] { w.yMin, w.yMax } from z in new[] { w.zMin, w.zMax } select new Vector3( x, y, z ) ).ToArray();
+		foreach( string drawn in new[] { before, playing } ) {
+			Assert.Contains( $"gizmo icon world.png at {w.transform.position}", drawn );
+			//the 12 edges: corners that differ in one axis
+			Assert.Equal( 12, drawn.Split( '\n' ).Count( line => line.StartsWith( "gizmo line" ) ) );
+			foreach( Vector3 a in corners ) {
+				foreach( Vector3 b in corners.Where( c => new[] { c.x != a.x, c.y != a.y, c.z != a.z }.Count( d => d ) == 1 ) ) {
+					Assert.True( drawn.Contains( $"from {a} to {b}," ) || drawn.Contains( $"from {b} to {a}," ), $"no edge {a} {b}" );
+				}
+			}
+		}
+		Assert.Contains( $"gizmo wire sphere at {manager.transform.position}, radius {manager.spawnRadius}, {Color.green}", before );
+		Assert.DoesNotContain( Color.red.ToString(), before );
+		Assert.Contains( $"gizmo wire sphere at {manager.boidCenter}, radius 1.5, {Color.red}", playing );
+		Assert.DoesNotContain( $"radius {manager.spawnRadius}", playing );
+		Assert.Contains( $"gizmo wire sphere at {predator.targetPos}, radius 4, {Color.blue}", playing );
+		Assert.Contains( $"gizmo wire sphere at {predator.targetPos}, radius 1, {Color.green}", playing );
 	}
 }

@@ -41,6 +41,11 @@ namespace UnityEngine {
 			Time.frameCount++;
 		}
 		
+		//the editor's part: each behaviour in the scene that has OnDrawGizmos draws, starting in white
+		public static void drawGizmos() {
+			foreach( MonoBehaviour b in behaviours() ) { Gizmos.color = new Color( 1, 1, 1 ); call( b, "OnDrawGizmos" ); }
+		}
+		
 		internal static MonoBehaviour[] behaviours() => objects.SelectMany( go => go.components.OfType<MonoBehaviour>() ).ToArray();
 		
 		//call the behaviour's own method of that name, if it has one

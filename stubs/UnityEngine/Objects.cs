@@ -83,7 +83,7 @@ namespace UnityEngine {
 		public Vector3 position { get => transform.position; set => transform.position = value; }
 	}
 	
-	//Start and Update are found by name
+	//Start, Update and OnDrawGizmos are found by name
 	public class MonoBehaviour : Component {
 		internal bool started;
 		
