@@ -117,7 +117,10 @@ public class JobTests {
 		Assert.Equal( 2, GameObject.FindGameObjectsWithTag( "Boid" ).Length );
 		Assert.Null( predator.target );
 		Assert.True( inBounds( predator.targetPos ) );
+		//once there, it stays by its destination while resting
+		predator.transform.position = predator.targetPos + new Vector3( 1, 0, 0 );
 		play( 9.9f );
+		Assert.True( ( predator.transform.position - predator.targetPos ).magnitude < 6 );
 		Assert.True( predator.isFull );
 		play( 0.2f );
 		Assert.False( predator.isFull );

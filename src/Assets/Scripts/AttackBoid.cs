@@ -27,7 +27,7 @@ public class AttackBoid : MonoBehaviour {
 		transform.position += transform.TransformDirection( Vector3.forward ) * speed * Time.deltaTime;
 		//close enough to the destination (here under 5)
 		if( ( transform.position - targetPos ).magnitude < 5f ) {
-			transform.LookAt( Vector3.forward );
+			transform.LookAt( targetPos );
 			//if there is a target, eat it
 			if( target != null ) { StartCoroutine( eatBoid() ); }
 		}
