@@ -40,7 +40,7 @@ public class AttackBoid : MonoBehaviour {
 		
 		//put all gameobjects[] in tag of Boid to this array boids:
 		GameObject[] boids;
-		boids = GameObject.FindGameObjectsWithTag("Boid") as GameObject[];
+		boids = GameObject.FindGameObjectsWithTag("Boid");
 		
 		//no boids left
 		if( boids.Length <= 0 ) {
