@@ -39,15 +39,15 @@ public class BoidManager : MonoBehaviour {
 			
 			//Spawn the boids at around the central point
 			//using random angles on a sphere
-			double x_1;
-			double x_2;
-			x_1 = ( 2 * Mathf.PI ) * ( Random.value );
-			x_2 = Mathf.Acos( 2 * Random.value - 1 );
+			float theta;
+			float phi;
+			theta = ( 2 * Mathf.PI ) * ( Random.value );
+			phi = Mathf.Acos( 2 * Random.value - 1 );
 			
 			//offset from the central point
-			boid.transform.position += new Vector3( (Random.value * spawnRadius) * Mathf.Sin((float) x_1) * Mathf.Cos((float) x_2),
-													(Random.value * spawnRadius) * Mathf.Sin((float) x_1) * Mathf.Sin((float) x_2),
-													(Random.value * spawnRadius) * Mathf.Cos((float) x_1) );
+			boid.transform.position += new Vector3( (Random.value * spawnRadius) * Mathf.Sin(theta) * Mathf.Cos(phi),
+													(Random.value * spawnRadius) * Mathf.Sin(theta) * Mathf.Sin(phi),
+													(Random.value * spawnRadius) * Mathf.Cos(theta) );
 			
 			//set this manager as the boid's controller
 			boid.controller = this;
