@@ -70,11 +70,8 @@ public class Boid : MonoBehaviour {
 	//Rule one
 	//move towards the center of the flock
 	Vector3 stayTogether() {
-		Vector3 boidCenter = Vector3.zero;
-		//to  to the boid center
-		boidCenter = controller.boidCenter;
-		
-		return (boidCenter - rigidbody.position) / 100f;
+		//to the boid center
+		return (controller.boidCenter - rigidbody.position) / 100f;
 	}
 	
 	
@@ -106,10 +103,7 @@ public class Boid : MonoBehaviour {
 	//rule 3
 	//match the average velocity of the flock
 	Vector3 matchVelocity() {
-		Vector3 boidVelocity = Vector3.zero;
-		boidVelocity = controller.boidVelocity;
-		
-		return (boidVelocity - rigidbody.velocity) / 100f;
+		return (controller.boidVelocity - rigidbody.velocity) / 100f;
 	}
 
 	
