@@ -5,9 +5,9 @@ using UnityEngine;
 public class BoidManagerGizmo : MonoBehaviour {
 	
 	void OnDrawGizmos() { 
-		BoidManager[] boid = GetComponents<BoidManager>();
+		BoidManager[] boidManagers = GetComponents<BoidManager>();
 		
-		foreach( BoidManager b in boid ) {
+		foreach( BoidManager b in boidManagers ) {
 			Vector3 pos;
 			float radius;
 			if( Application.isPlaying ) {
